@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Tapjoy;
 
 /// <summary>
 /// Drives one round of play: loading popup, the config popup, and a state machine held in mode (0
