@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading.Tasks;
+using Xunit;
+
+// Runs the built program as a user does: commands on its standard input, in a working directory
+// of its own.
+static class GameRun
+{
+	public static string Program = Path.Combine(AppContext.BaseDirectory, "Game.dll");
+
+	public static string NewDir()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		return dir;
+	}
+
+	// Runs the program in dir with the given commands and gives what it printed.
+	public static string Run(string dir, string commands, string program = null, bool offline = false)
+	{
+		program = program ?? Program;
+		ProcessStartInfo info = offline ? new ProcessStartInfo("unshare", "-n dotnet " + program) : new ProcessStartInfo("dotnet", program);
+		info.WorkingDirectory = dir;
+		info.RedirectStandardInput = true;
+		info.RedirectStandardOutput = true;
+		info.RedirectStandardError = true;
+		info.StandardOutputEncoding = Encoding.UTF8;
+		using(Process process = Process.Start(info))
+		{
+			Task<string> error = process.StandardError.ReadToEndAsync();
+			process.StandardInput.Write(commands);
+			process.StandardInput.Close();
+			string output = process.StandardOutput.ReadToEnd();
+			process.WaitForExit();
+			Assert.True(process.ExitCode == 0, error.Result);
+			return output;
+		}
+	}
+
+	// The PlayerPrefs.txt that a run left in dir, key to value.
+	public static Dictionary<string, string> Prefs(string dir)
+	{
+		Dictionary<string, string> prefs = new Dictionary<string, string>();
+		foreach(string line in File.ReadAllLines(Path.Combine(dir, "PlayerPrefs.txt")))
+		{
+			string[] pair = line.Substring(line.IndexOf(' ') + 1).Split('=');
+			prefs[pair[0]] = pair[1];
+		}
+		return prefs;
+	}
+}
