@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -39,6 +40,21 @@ static class GameRun
 			Assert.True(process.ExitCode == 0, error.Result);
 			return output;
 		}
+	}
+
+	// A new working directory holding the save of a first run.
+	public static string NewSave()
+	{
+		string dir = NewDir();
+		Run(dir, "");
+		return dir;
+	}
+
+	// Changes one value of the save in dir.
+	public static void SetPref(string dir, string key, string value)
+	{
+		string file = Path.Combine(dir, "PlayerPrefs.txt");
+		File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), "(?m)^(\\w+ " + Regex.Escape(key) + ")=.*$", "${1}=" + value));
 	}
 
 	// The PlayerPrefs.txt that a run left in dir, key to value.

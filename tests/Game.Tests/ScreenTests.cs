@@ -81,10 +81,8 @@ public class ScreenTests
 	[Fact]
 	public void LibraryOpensTheCharactersWhoseDaysHavePassed()
 	{
-		string dir = GameRun.NewDir();
-		GameRun.Run(dir, "");
-		string start = GameRun.Prefs(dir)["data_start_unixtime"];
-		File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt")).Replace("data_start_unixtime=" + start, "data_start_unixtime=" + (int.Parse(start) - 2 * 86400 - 60)));
+		string dir = GameRun.NewSave();
+		GameRun.SetPref(dir, "data_start_unixtime", "" + (int.Parse(GameRun.Prefs(dir)["data_start_unixtime"]) - 2 * 86400 - 60));
 		// The review popup keeps the title from opening them first.
 		File.WriteAllText(Path.Combine(dir, "RemoteSettings.json"), "{\"AndroidReviewToBonus\": 1, \"AndroidReviewToBonusCount\": 0}");
 
