@@ -12,7 +12,7 @@ namespace UnityEngine
 		// 複製する（ゲームオブジェクトは子とコンポーネントごと）
 		public static Object Instantiate(Object original)
 		{
-			if(original == null) throw new System.ArgumentException("The Object you want to instantiate is null.");
+			if(original == null) throw new System.ArgumentException("Instantiate: no object given");
 			Object copy = original.Clone();
 			copy.name = original.name + "(Clone)";
 			return copy;
@@ -58,11 +58,6 @@ namespace UnityEngine
 		public override int GetHashCode()
 		{
 			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-		}
-
-		public override string ToString()
-		{
-			return name;
 		}
 	}
 }

@@ -62,7 +62,7 @@ namespace UnityEngine
 
 		public static bool Approximately(float a, float b)
 		{
-			return System.Math.Abs(b - a) < System.Math.Max(1E-06f * System.Math.Max(System.Math.Abs(a), System.Math.Abs(b)), 1E-45f * 8);
+			return System.Math.Abs(a - b) < 0.000001f;
 		}
 	}
 
@@ -103,7 +103,6 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
