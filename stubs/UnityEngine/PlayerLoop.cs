@@ -11,12 +11,12 @@ namespace UnityEngine
 		static int frame_count = 0;
 
 		// シーンの表示中のスクリプトたち
-		static List<MonoBehaviour> behaviours(bool shown_only)
+		static List<MonoBehaviour> behaviours()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach(GameObject go in GameObject.all())
 			{
-				if(shown_only && !go.activeInHierarchy) continue;
+				if(!go.activeInHierarchy) continue;
 				foreach(Component component in go.components.ToArray())
 				{
 					if(component is MonoBehaviour) list.Add((MonoBehaviour)component);
@@ -28,7 +28,7 @@ namespace UnityEngine
 		// スクリプトのメソッドがあれば呼ぶ
 		internal static void Send(string method_name, params object[] args)
 		{
-			foreach(MonoBehaviour behaviour in behaviours(true))
+			foreach(MonoBehaviour behaviour in behaviours())
 			{
 				MethodInfo method = behaviour.GetType().GetMethod(method_name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 				if(method != null && method.GetParameters().Length == args.Length) method.Invoke(behaviour, args);

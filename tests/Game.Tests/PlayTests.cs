@@ -80,7 +80,7 @@ public class PlayTests
 		File.WriteAllText(Path.Combine(dir, "RemoteSettings.json"), "{\"SystemTapJoyCPELV\": 3}");
 		string injects = "";
 		for(int i = 0; i < 20; i++) injects += "INPUT_BUTTON_TYUUNYUU\n";
-		string output = GameRun.Run(dir, ROUND + "look\nINPUT_BUTTON_NEXT\nINPUT_BUTTON_RESULT_NEXT\nINPUT_BUTTON_TYUUNYUU\n" + injects.Substring(22) + "look\nwait 1\nlook\nINPUT_BUTTON_CLOSE\nlook\nINPUT_BUTTON_NEW_CHARA_OK\nINPUT_BUTTON_RETRY\nlook\n");
+		string output = GameRun.Run(dir, ROUND + "look\nINPUT_BUTTON_NEXT\nINPUT_BUTTON_RESULT_NEXT\n" + injects + "look\nwait 1\nlook\nINPUT_BUTTON_CLOSE\nlook\nINPUT_BUTTON_NEW_CHARA_OK\nINPUT_BUTTON_RETRY\nlook\n");
 		string[] looks = output.Split("\nSystem\n");
 		Assert.Contains("\nprefabResultBase(Clone)/anim/base/message1\n", looks[1]);
 		Assert.Contains("[anim] prefabResultBase(Clone)/popupResult/anim: popup_in\n", looks[1]);
