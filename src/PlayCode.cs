@@ -288,7 +288,7 @@ public class PlayCode : MonoBehaviour {
 
 		// F2 always gives two decimals. For example, 12.3 becomes "12.30", shown as "12" followed
 		// by a smaller ".30".
-		string base_num = PlayCode.score.ToString("F2");
+		string base_num = PlayCode.score.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
 		string num_int = base_num.Substring(0, base_num.IndexOf("."));
 		string num_double = base_num.Substring(base_num.IndexOf(".") + 1);
 		string score_num = num_int + "<size=80>." + num_double + "</size>";

@@ -111,7 +111,7 @@ public class ResultCode : MonoBehaviour
         string tmp_s0 = string.Empty;
         string tmp_s1 = string.Empty;
         string buffer = string.Empty;
-        tmp_s = MainProcessCode.score.ToString("F2");
+        tmp_s = MainProcessCode.score.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
         tmp_s0 = tmp_s.Substring(0, tmp_s.IndexOf("."));
         tmp_s1 = tmp_s.Substring(tmp_s.IndexOf(".") + 1);
         buffer = tmp_s0 + "<size=80>." + tmp_s1 + "</size>";
@@ -123,7 +123,7 @@ public class ResultCode : MonoBehaviour
             i++;
         }
 
-        tmp_s = MainProcessCode.data_hi_score.ToString("F2");
+        tmp_s = MainProcessCode.data_hi_score.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
         tmp_s0 = tmp_s.Substring(0, tmp_s.IndexOf("."));
         tmp_s1 = tmp_s.Substring(tmp_s.IndexOf(".") + 1);
         buffer = tmp_s0 + "<size=64>." + tmp_s1 + "</size>";
@@ -135,7 +135,7 @@ public class ResultCode : MonoBehaviour
             i++;
         }
 
-        tmp_s = MainProcessCode.data_stock_score.ToString("F2");
+        tmp_s = MainProcessCode.data_stock_score.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
         tmp_s0 = tmp_s.Substring(0, tmp_s.IndexOf("."));
         tmp_s1 = tmp_s.Substring(tmp_s.IndexOf(".") + 1);
         buffer = tmp_s0 + "<size=64>." + tmp_s1 + "</size>";
@@ -159,7 +159,7 @@ public class ResultCode : MonoBehaviour
         string buffer = string.Empty;
 
         //分数
-        tmp_s = MainProcessCode.data_stock_score.ToString("F2");
+        tmp_s = MainProcessCode.data_stock_score.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
         tmp_s0 = tmp_s.Substring(0, tmp_s.IndexOf("."));
         tmp_s1 = tmp_s.Substring(tmp_s.IndexOf(".") + 1);
         buffer = tmp_s0 + "<size=64>." + tmp_s1 + "</size>";

@@ -20,11 +20,13 @@ static class GameRun
 		return dir;
 	}
 
-	// Runs the program in dir with the given commands and gives what it printed.
-	public static string Run(string dir, string commands, string program = null, bool offline = false)
+	// Runs the program in dir with the given commands and gives what it printed; locale, when
+	// given, is the device's locale.
+	public static string Run(string dir, string commands, string program = null, bool offline = false, string locale = null)
 	{
 		program = program ?? Program;
 		ProcessStartInfo info = offline ? new ProcessStartInfo("unshare", "-n dotnet " + program) : new ProcessStartInfo("dotnet", program);
+		if(locale != null) info.Environment["LC_ALL"] = locale;
 		info.WorkingDirectory = dir;
 		info.RedirectStandardInput = true;
 		info.RedirectStandardOutput = true;

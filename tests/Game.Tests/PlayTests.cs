@@ -24,6 +24,10 @@ public class PlayTests
 		string last = play.Substring(play.IndexOf("[anim] prefabCharaBase14(Clone): room_in"));
 		Assert.Contains("[anim] prefabPlayBase(Clone)/anim/base/objectMarkBikkuriBase: mark_bikkuri_in\n=== SAVE DATA ===\n[anim] prefabDeadBase(Clone)/anim/base/hands/anim: hands\n", last);
 		Assert.DoesNotContain("scoreBase/num:", last);
+
+		// A device whose locale writes a decimal comma shows the score the same way.
+		output = GameRun.Run(GameRun.NewDir(), ROUND, locale: "de_DE.UTF-8");
+		Assert.Contains("[text] prefabPlayBase(Clone)/anim/base/scoreBase/num: 0<size=80>.23</size>\n", output);
 	}
 
 	[Fact]
@@ -95,5 +99,9 @@ public class PlayTests
 		Assert.Equal("3", GameRun.Prefs(dir)["data_level"]);
 		Assert.Equal("0", GameRun.Prefs(dir)["data_gauge_score"]);
 		Assert.Equal("1", GameRun.Prefs(dir)["data_open[8]"]);
+
+		// A device whose locale writes a decimal comma shows the result's scores the same way.
+		output = GameRun.Run(GameRun.NewDir(), ROUND + "INPUT_BUTTON_NEXT\n", locale: "de_DE.UTF-8");
+		Assert.Matches("popupResult/anim/base/scoreBase/num0: \\d+<size=80>\\.\\d\\d</size>\n", output);
 	}
 }
