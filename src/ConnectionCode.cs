@@ -34,13 +34,6 @@ public class ConnectionCode : MonoBehaviour {
     //---------------------------------------
     public virtual IEnumerator connectionDataTable () {
 
-		int i  = 0;
-		int ii = 0;
-
-		int code = 0;
-
-		string str = "";
-
 		//ステータス管理用の変数を活性化
 		connection_status = CONNECTION_START;
 
@@ -106,7 +99,7 @@ public class ConnectionCode : MonoBehaviour {
 			//データ取得成功時
 			connection_status = CONNECTION_SUCCESS;
 
-	    }catch(System.Exception e){//json形式のデータ取得に失敗した時（タイムアウトと同じ扱い）
+	    }catch(System.Exception){//json形式のデータ取得に失敗した時（タイムアウトと同じ扱い）
 			// Any failure here, including a null textAsset or a non-object JSON root, is treated
 			// the same as a timeout.
 			connection_status = CONNECTION_ERROR;

@@ -56,7 +56,6 @@ public class DataCode : MonoBehaviour {
 	
 	public virtual void Start () {
 		
-		int i = 0;
 		// Each row is four fields: unlock type (0 = time, 1 = level), time field, level needed,
 		// line. Character i starts at index i * 4, so the row count must stay equal to CHARA_MAX
 		// (15 rows, 60 entries).

@@ -23,8 +23,6 @@ public class DeadCode : MonoBehaviour {
 	//初期化
 	public virtual void init() {
 		
-		int i = 0;
-		
 		//全体オブジェクトを消す
 		mainProcessCode.destroyAll();
 		
@@ -66,8 +64,6 @@ public class DeadCode : MonoBehaviour {
 
 	//処理
 	public virtual void process() {
-		
-		int i = 0;
 		
 		// Steps run one per process call: 0 starts the hands animation, 1 waits for it to end, 2
 		// counts down 0.75 seconds, 3 requests game over.

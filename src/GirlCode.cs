@@ -16,8 +16,6 @@ public class GirlCode : MonoBehaviour {
 	//初期化
 	public virtual void init() {
 		
-		int i = 0;
-		
 		//全体オブジェクトを消す
 		mainProcessCode.destroyAll();
 		
@@ -103,8 +101,6 @@ public class GirlCode : MonoBehaviour {
 	public virtual void process() {
 		
 		bool is_select  = true;
-		
-		int i = 0;
 		
 		//決定っぽいボタンを押したら
 		if ( is_select == mainProcessCode.checkInput ( 10000120 ) ) {

@@ -18,8 +18,6 @@ public class HelpCode : MonoBehaviour {
 	//初期化
 	public virtual void init() {
 		
-		int i = 0;
-		
 		//全体オブジェクトを消す
 		mainProcessCode.destroyAll();
 		
@@ -58,9 +56,6 @@ public class HelpCode : MonoBehaviour {
 	public virtual void process() {
 		
 		bool is_select  = true;
-		int contorol_type = -1;
-		
-		int i = 0;
 		
 		//左ボタンを押したら
 		if ( is_select == mainProcessCode.checkInput ( 10000160 ) ) {

@@ -24,7 +24,6 @@ public class IntroCode : MonoBehaviour
 	/// </summary>
 	public virtual void init ()
 	{
-		int i = 0;
 		int index = 0;
 		bool ok_review = false;
 		

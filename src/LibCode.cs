@@ -17,7 +17,6 @@ public class LibCode : MonoBehaviour
 	/// </summary>
 	public virtual void init ()
 	{
-		int i = 0;
 		int open_count = 0;
 	
 		// for sure
@@ -121,7 +120,6 @@ public class LibCode : MonoBehaviour
 		// don't touch！
 		bool isEvent = true;
 		
-		int i = 0;
 		int index = -1;
 		
 		index = mainProcessCode.checkCellInput ();

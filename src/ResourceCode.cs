@@ -17,8 +17,6 @@ public class ResourceCode : MonoBehaviour
 
     public virtual void init()
     {
-        int i = 0;
-
         mainProcessCode.destroyAll();
 
         MainProcessCode.main_state = 1000;
@@ -44,9 +42,6 @@ public class ResourceCode : MonoBehaviour
     public virtual void process()
     {
         bool ON = true;
-        int i = 0;
-        int j = 0;
-        bool ERROR_f = false;
 
         switch (MainProcessCode.sub_state)
         {

@@ -22,8 +22,6 @@ public class ResultCode : MonoBehaviour
 
     public virtual void init()
     {
-        int i = 0;
-
         mainProcessCode.destroyAll();
 
         MainProcessCode.main_state = 3700;
@@ -64,7 +62,6 @@ public class ResultCode : MonoBehaviour
     public virtual void setStatus()
     {
         bool ON = true;
-        int i = 0;
         float tmp_float = 0;
 
         switch (state)
@@ -193,7 +190,6 @@ public class ResultCode : MonoBehaviour
     {
         const bool ON = true;
 
-        int i = 0;
         int tmp_i = 0;
         float tmp_f = 0;
 
