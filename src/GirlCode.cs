@@ -100,10 +100,8 @@ public class GirlCode : MonoBehaviour {
 	//処理
 	public virtual void process() {
 		
-		bool is_select  = true;
-		
 		//決定っぽいボタンを押したら
-		if ( is_select == mainProcessCode.checkInput ( 10000120 ) ) {
+		if ( true == mainProcessCode.checkInput ( 10000120 ) ) {
 				
 			SoundCode.playSE(0, true);
 

@@ -55,10 +55,8 @@ public class HelpCode : MonoBehaviour {
 	//処理
 	public virtual void process() {
 		
-		bool is_select  = true;
-		
 		//左ボタンを押したら
-		if ( is_select == mainProcessCode.checkInput ( 10000160 ) ) {
+		if ( true == mainProcessCode.checkInput ( 10000160 ) ) {
 			
 			SoundCode.playSE(0, true);
 			
@@ -77,7 +75,7 @@ public class HelpCode : MonoBehaviour {
 		}
 		
 		//右ボタンを押したら
-		if ( is_select == mainProcessCode.checkInput ( 10000170 ) ) {
+		if ( true == mainProcessCode.checkInput ( 10000170 ) ) {
 			
 			SoundCode.playSE(0, true);
 			
@@ -95,12 +93,12 @@ public class HelpCode : MonoBehaviour {
 		}
 		
 		//戻るボタンorキャンセルを押したら
-		if ( is_select == mainProcessCode.checkInput ( 10000130 ) ) {
+		if ( true == mainProcessCode.checkInput ( 10000130 ) ) {
 			
 			SoundCode.playSE(0, true);
 
 			//戻る入力がある場所に
-			if ( MainProcessCode.help_from_intro == is_select ) {
+			if ( MainProcessCode.help_from_intro == true ) {
 				mainProcessCode.setChangeState( 2000, 0 );
 			} else {
 				mainProcessCode.setChangeState( 3000, 0 );

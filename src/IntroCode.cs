@@ -238,15 +238,12 @@ public class IntroCode : MonoBehaviour
 	/// </summary>
 	public virtual void process ()
 	{
-		// don't touch！
-		bool isEvent = true;
-		
 		int index = 0;
 		
 		runPlayer ();
 		
-		if (popupOpenInfo == isEvent) {
-			if (isEvent == mainProcessCode.checkInput (10000150)) {
+		if (popupOpenInfo == true) {
+			if (true == mainProcessCode.checkInput (10000150)) {
 				SoundCode.playSE (0, true);
 				
 				popupOpenInfo = false;
@@ -255,7 +252,7 @@ public class IntroCode : MonoBehaviour
 				mainProcessCode.hideTrap ();
 			}
 		} else {
-			if (isEvent == mainProcessCode.checkInput (10000100)) {
+			if (true == mainProcessCode.checkInput (10000100)) {
 				SoundCode.playSE (0, true);
 				
 				// for from back button
@@ -270,7 +267,7 @@ public class IntroCode : MonoBehaviour
 			}
 			
 			// help from intro
-			if (isEvent == mainProcessCode.checkInput (10000190)) {
+			if (true == mainProcessCode.checkInput (10000190)) {
 				SoundCode.playSE (0, true);
 				
 				// for from back button
@@ -280,7 +277,7 @@ public class IntroCode : MonoBehaviour
 				mainProcessCode.hideTrap ();
 			}
 			
-			if (isEvent == mainProcessCode.checkInput (10000120)) {
+			if (true == mainProcessCode.checkInput (10000120)) {
 				SoundCode.playSE (0, true);
 				
 				mainProcessCode.setChangeState (4000, 0);
@@ -288,7 +285,7 @@ public class IntroCode : MonoBehaviour
 				mainProcessCode.hideTrap ();
 			}
 			
-			if (isEvent == mainProcessCode.checkInput (10000010)) {
+			if (true == mainProcessCode.checkInput (10000010)) {
 				// The volume is applied to BGM and SE before saving. The SE then plays at the new
 				// volume, so muting is silent and unmuting is audible.
 				MainProcessCode.data_volume = 0;
@@ -303,7 +300,7 @@ public class IntroCode : MonoBehaviour
 				setStatus ();
 			}
 			
-			if (isEvent == mainProcessCode.checkInput (10000020)) {
+			if (true == mainProcessCode.checkInput (10000020)) {
 				MainProcessCode.data_volume = 1.0f;
 				SoundCode.setBGMVolume (MainProcessCode.data_volume);
 				SoundCode.setSEVolume (MainProcessCode.data_volume);
@@ -316,7 +313,7 @@ public class IntroCode : MonoBehaviour
 				setStatus ();
 			}
 			
-			if (isEvent == mainProcessCode.checkInput (10000030)) {
+			if (true == mainProcessCode.checkInput (10000030)) {
 				MainProcessCode.data_vib = 0;
 				
 				mainProcessCode.saveData ();
@@ -327,7 +324,7 @@ public class IntroCode : MonoBehaviour
 				setStatus ();
 			}
 			
-			if (isEvent == mainProcessCode.checkInput (10000040)) {
+			if (true == mainProcessCode.checkInput (10000040)) {
 				MainProcessCode.data_vib = 1;
 				
 				mainProcessCode.saveData ();
@@ -338,43 +335,43 @@ public class IntroCode : MonoBehaviour
 				setStatus ();
 			}
 			
-			if (isEvent == mainProcessCode.checkInput (10000000)) {
+			if (true == mainProcessCode.checkInput (10000000)) {
 				SoundCode.playSE (0, true);
 				
 				mainProcessCode.reviewCall ();
 			}
 			
-			if (isEvent == mainProcessCode.checkInput (10000050)) {
+			if (true == mainProcessCode.checkInput (10000050)) {
 				SoundCode.playSE (0, true);
 				
 				mainProcessCode.shareCall (DataCode.SOCIAL_MESSAGE, "share_image.png");
 			}
 			
-			if (isEvent == mainProcessCode.checkInput (10000500)) {
+			if (true == mainProcessCode.checkInput (10000500)) {
 				SoundCode.playSE (0, true);
 				
 				Application.OpenURL ("https://play.google.com/store/apps/details?id=com.jalmezo.school");
 			}
 			
-			if (isEvent == mainProcessCode.checkInput (10000510)) {
+			if (true == mainProcessCode.checkInput (10000510)) {
 				SoundCode.playSE (0, true);
 				
 				Application.OpenURL ("https://play.google.com/store/apps/details?id=com.jalmezo.nandakore");
 			}
 
-			if (isEvent == mainProcessCode.checkInput (10000520)) {
+			if (true == mainProcessCode.checkInput (10000520)) {
 				SoundCode.playSE (0, true);
 				
 				Application.OpenURL ("https://play.google.com/store/apps/details?id=com.jalmezo.pixelmap");
 			}
 
-			if (isEvent == mainProcessCode.checkInput (10000530)) {
+			if (true == mainProcessCode.checkInput (10000530)) {
 				SoundCode.playSE (0, true);
 				
 				Application.OpenURL ("https://play.google.com/store/apps/details?id=com.jalmezo.pixelmap2");
 			}
 
-			if (isEvent == mainProcessCode.checkInput (10000900)) {
+			if (true == mainProcessCode.checkInput (10000900)) {
 				SoundCode.playSE (0, true);
 				
 				Application.OpenURL ("http://www.melrefen.jp/SelvoBex/web/pp.html");
@@ -382,7 +379,7 @@ public class IntroCode : MonoBehaviour
 			
 			// Input 1000 counts presses. On exactly the 100th, all 15 characters are marked open.
 			// This change is not saved here.
-			if (isEvent == mainProcessCode.checkInput (1000)) {
+			if (true == mainProcessCode.checkInput (1000)) {
 				count++;
 				
 				if (count == 100) {

@@ -117,9 +117,6 @@ public class LibCode : MonoBehaviour
 	
 	public virtual void process ()
 	{
-		// don't touch！
-		bool isEvent = true;
-		
 		int index = -1;
 		
 		index = mainProcessCode.checkCellInput ();
@@ -146,7 +143,7 @@ public class LibCode : MonoBehaviour
 			mainProcessCode.hideTrap ();
 		}
 		
-		if (isEvent == mainProcessCode.checkInput (10000160)) {
+		if (true == mainProcessCode.checkInput (10000160)) {
 			SoundCode.playSE (0, true);
 			
 			// Page changes only go one way per button; a press on the page already shown does
@@ -160,7 +157,7 @@ public class LibCode : MonoBehaviour
 			}
 		}
 		
-		if (isEvent == mainProcessCode.checkInput (10000170)) {
+		if (true == mainProcessCode.checkInput (10000170)) {
 			SoundCode.playSE (0, true);
 			
 			if (page == 0) {
@@ -172,7 +169,7 @@ public class LibCode : MonoBehaviour
 			}
 		}
 		
-		if (isEvent == mainProcessCode.checkInput (10000130)) {
+		if (true == mainProcessCode.checkInput (10000130)) {
 			SoundCode.playSE (0, true);
 			
 			// Leaving to the title resets the remembered page, so the next visit starts on page 0.

@@ -41,8 +41,6 @@ public class ResourceCode : MonoBehaviour
 
     public virtual void process()
     {
-        bool ON = true;
-
         switch (MainProcessCode.sub_state)
         {
             case 0:
@@ -74,7 +72,7 @@ public class ResourceCode : MonoBehaviour
                 mainProcessCode.setChangeState(2000, 0);
                 break;
             case 3:
-                if (ON == mainProcessCode.checkInput(10000150))
+                if (true == mainProcessCode.checkInput(10000150))
                 {
                     SoundCode.playSE(0, true);
 

@@ -61,7 +61,6 @@ public class ResultCode : MonoBehaviour
 
     public virtual void setStatus()
     {
-        bool ON = true;
         float tmp_float = 0;
 
         switch (state)
@@ -89,7 +88,7 @@ public class ResultCode : MonoBehaviour
                 objectResultBase.transform.FindChild("anim/base/INPUT_BUTTON_NEXT").gameObject.SetActive(true);
                 break;
         }
-        if (ON == MainProcessCode.babaa_dead)
+        if (true == MainProcessCode.babaa_dead)
         {
             objectResultBase.transform.FindChild("anim/base/message0").gameObject.SetActive(false);
             objectResultBase.transform.FindChild("anim/base/message1").gameObject.SetActive(true);
@@ -188,8 +187,6 @@ public class ResultCode : MonoBehaviour
 
     public virtual void process()
     {
-        const bool ON = true;
-
         int tmp_i = 0;
         float tmp_f = 0;
 
@@ -213,9 +210,9 @@ public class ResultCode : MonoBehaviour
         }
         else
         {
-            if (popupResult == ON)
+            if (popupResult == true)
             {
-                if (ON == mainProcessCode.checkInput(10000240))
+                if (true == mainProcessCode.checkInput(10000240))
                 {
                     SoundCode.playSE(0, true);
 
@@ -230,9 +227,9 @@ public class ResultCode : MonoBehaviour
                     mainProcessCode.showTrap();
                 }
             }
-            else if (popupTyuuNyuu == ON)
+            else if (popupTyuuNyuu == true)
             {
-                if (ON == mainProcessCode.checkInput(10000250))
+                if (true == mainProcessCode.checkInput(10000250))
                 {
                     SoundCode.playSE(6, true);
 
@@ -254,7 +251,7 @@ public class ResultCode : MonoBehaviour
                     }
                 }
 
-                if (ON == mainProcessCode.checkInput(10000130))
+                if (true == mainProcessCode.checkInput(10000130))
                 {
                     SoundCode.playSE(0, true);
 
@@ -262,7 +259,7 @@ public class ResultCode : MonoBehaviour
                     mainProcessCode.hideTrap();
                 }
 
-                if (ON == mainProcessCode.checkInput(10000140))
+                if (true == mainProcessCode.checkInput(10000140))
                 {
                     SoundCode.playSE(0, true);
 
@@ -270,9 +267,9 @@ public class ResultCode : MonoBehaviour
                     mainProcessCode.hideTrap();
                 }
             }
-            else if (popupLevelUp == ON)
+            else if (popupLevelUp == true)
             {
-                if (ON == mainProcessCode.checkInput(10000150))
+                if (true == mainProcessCode.checkInput(10000150))
                 {
                     SoundCode.playSE(0, true);
                     MainProcessCode.data_level += 1;
@@ -331,7 +328,7 @@ public class ResultCode : MonoBehaviour
                         }
                         break;
                     case 1:
-                        if (ON == mainProcessCode.checkInput(10000230))
+                        if (true == mainProcessCode.checkInput(10000230))
                         {
                             SoundCode.playSE(0, true);
 

@@ -67,11 +67,9 @@ public class SoundCode : MonoBehaviour
     //自定义函数(播放SE)
     public static void playSE(int num, bool count_use)
     {
-        bool ON = true;
-
         AudioSource audioSource = null;
 
-        if (count_use == ON)
+        if (count_use == true)
         {
             if (se_count == 0)
                 audioSource = (AudioSource)objectSoundSE0.GetComponent(typeof(AudioSource));
