@@ -26,7 +26,7 @@ public class ConnectionCode : MonoBehaviour {
 	public static float      connection_progress;
 
 	public virtual void Start () {
-		mainProcessCode = ((GameObject)GameObject.Find("System/MainProcessCode")).GetComponent( typeof(MainProcessCode) ) as MainProcessCode;
+		mainProcessCode = GameObject.Find("System/MainProcessCode").GetComponent( typeof(MainProcessCode) ) as MainProcessCode;
 	}
 
 	//---------------------------------------
@@ -67,34 +67,18 @@ public class ConnectionCode : MonoBehaviour {
 			Dictionary<string,object> dic = MiniJSON_Old.Json.Deserialize(json_str) as Dictionary<string,object>;
 
 			//その他
-			object ios_store_url = dic["ios_store_url"];
 			// Each value is coerced to string before the cast; a missing key throws
 			// KeyNotFoundException and lands in the catch below.
-			ios_store_url = Boo.Lang.Runtime.RuntimeServices.Coerce(ios_store_url, typeof(string));
-			DataCode.IOS_STORE_URL = (string)ios_store_url;
-			object android_store_url = dic["android_store_url"];
-			android_store_url = Boo.Lang.Runtime.RuntimeServices.Coerce(android_store_url, typeof(string));
-			DataCode.ANDROID_STORE_URL = (string)android_store_url;
-			object ios_review_url = dic["ios_review_url"];
-			ios_review_url = Boo.Lang.Runtime.RuntimeServices.Coerce(ios_review_url, typeof(string));
-			DataCode.IOS_REVIEW_URL = (string)ios_review_url;
-			object android_review_url = dic["android_review_url"];
-			android_review_url = Boo.Lang.Runtime.RuntimeServices.Coerce(android_review_url, typeof(string));
-			DataCode.ANDROID_REVIEW_URL = (string)android_review_url;
-			object local_push_short = dic["local_push_short"];
-			local_push_short = Boo.Lang.Runtime.RuntimeServices.Coerce(local_push_short, typeof(string));
-			DataCode.LOCAL_PUSH_SHORT = (string)local_push_short;
-			object local_push_midium = dic["local_push_midium"];
-			local_push_midium = Boo.Lang.Runtime.RuntimeServices.Coerce(local_push_midium, typeof(string));
-			DataCode.LOCAL_PUSH_MIDIUM = (string)local_push_midium;
-			object local_push_long = dic["local_push_long"];
-			local_push_long = Boo.Lang.Runtime.RuntimeServices.Coerce(local_push_long, typeof(string));
-			DataCode.LOCAL_PUSH_LONG = (string)local_push_long;
-			object social_message = dic["social_message"];
-			social_message = Boo.Lang.Runtime.RuntimeServices.Coerce(social_message, typeof(string));
+			DataCode.IOS_STORE_URL = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(dic["ios_store_url"], typeof(string));
+			DataCode.ANDROID_STORE_URL = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(dic["android_store_url"], typeof(string));
+			DataCode.IOS_REVIEW_URL = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(dic["ios_review_url"], typeof(string));
+			DataCode.ANDROID_REVIEW_URL = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(dic["android_review_url"], typeof(string));
+			DataCode.LOCAL_PUSH_SHORT = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(dic["local_push_short"], typeof(string));
+			DataCode.LOCAL_PUSH_MIDIUM = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(dic["local_push_midium"], typeof(string));
+			DataCode.LOCAL_PUSH_LONG = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(dic["local_push_long"], typeof(string));
 			// All eight keys must be present; if one fails, the earlier ones stay assigned while
 			// the status becomes CONNECTION_ERROR.
-			DataCode.SOCIAL_MESSAGE = (string)social_message;
+			DataCode.SOCIAL_MESSAGE = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(dic["social_message"], typeof(string));
 
 			//データ取得成功時
 			connection_status = CONNECTION_SUCCESS;

@@ -15,7 +15,7 @@ public class DeadCode : MonoBehaviour {
 	public static float time;
 	
 	public virtual void Start () {
-		mainProcessCode = ((GameObject)GameObject.Find("System/MainProcessCode")).GetComponent( typeof(MainProcessCode) ) as MainProcessCode;
+		mainProcessCode = GameObject.Find("System/MainProcessCode").GetComponent( typeof(MainProcessCode) ) as MainProcessCode;
 	}
 
 
@@ -35,9 +35,9 @@ public class DeadCode : MonoBehaviour {
 		objectDeadBase = Instantiate( Resources.Load("Prefabs/prefabDeadBase", typeof(GameObject)) ) as GameObject;
 		
 		//状態初期化
-		state = DeadCode.state = 0;
+		state = 0;
 		// Both static fields reset so a replay starts from the hand animation again.
-		time = DeadCode.time = 0;
+		time = 0;
 		
 		//ステータスをセット
 		setStatus();

@@ -8,7 +8,7 @@ public class GirlCode : MonoBehaviour {
 	public static GameObject objectGirlBase;
 	
 	public virtual void Start () {
-		mainProcessCode = ((GameObject)GameObject.Find("System/MainProcessCode")).GetComponent( typeof(MainProcessCode) ) as MainProcessCode;
+		mainProcessCode = GameObject.Find("System/MainProcessCode").GetComponent( typeof(MainProcessCode) ) as MainProcessCode;
 	}
 
 

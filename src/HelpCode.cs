@@ -10,7 +10,7 @@ public class HelpCode : MonoBehaviour {
 	public static int page;
 	
 	public virtual void Start () {
-		mainProcessCode = ((GameObject)GameObject.Find("System/MainProcessCode")).GetComponent( typeof(MainProcessCode) ) as MainProcessCode;
+		mainProcessCode = GameObject.Find("System/MainProcessCode").GetComponent( typeof(MainProcessCode) ) as MainProcessCode;
 	}
 
 

@@ -36,7 +36,7 @@ public class IntroCode : MonoBehaviour
 		MainProcessCode.sub_state = 0;
 		MainProcessCode.wait_timer = 0;
 		
-		objectIntroBase = GameObject.Instantiate ((GameObject)Resources.Load ("Prefabs/prefabIntroBase", typeof(GameObject))) as GameObject;
+		objectIntroBase = GameObject.Instantiate (Resources.Load ("Prefabs/prefabIntroBase", typeof(GameObject))) as GameObject;
 		
 		// Looked up only once and kept across later inits. runPlayer() moves this object every
 		// frame.

@@ -26,7 +26,7 @@ public class LibCode : MonoBehaviour
 		MainProcessCode.sub_state = 0;
 		MainProcessCode.wait_timer = 0;
 		
-		objectLibBase = GameObject.Instantiate ((GameObject)Resources.Load ("Prefabs/prefabLibBase", typeof(GameObject))) as GameObject;
+		objectLibBase = GameObject.Instantiate (Resources.Load ("Prefabs/prefabLibBase", typeof(GameObject))) as GameObject;
 		
 		page = MainProcessCode.lib_page_transaction;
 		

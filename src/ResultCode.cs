@@ -76,10 +76,8 @@ public class ResultCode : MonoBehaviour
                 {
                     tmp_float = -0.1f;
                 }
-                float x = tmp_float;
-                float y;
                 Vector3 pos = objectResultBase.transform.FindChild("anim/base/player_dead").gameObject.transform.position;
-                pos.x = y = x;
+                pos.x = tmp_float;
                 objectResultBase.transform.FindChild("anim/base/player_dead").gameObject.transform.position = pos;
 
                 objectResultBase.transform.FindChild("anim/base/INPUT_BUTTON_NEXT").gameObject.SetActive(false);
@@ -180,8 +178,7 @@ public class ResultCode : MonoBehaviour
         if (MainProcessCode.data_level == 100)
             tmp_f = 1;
         Vector3 scale = objectResultBase.transform.FindChild("popupTyuuNyuu/anim/base/gauge/gauge_side_full").transform.localScale;
-        float y;
-        scale.x = y = tmp_f;
+        scale.x = tmp_f;
         objectResultBase.transform.FindChild("popupTyuuNyuu/anim/base/gauge/gauge_side_full").transform.localScale = scale;
     }
 
