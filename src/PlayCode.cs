@@ -281,9 +281,8 @@ public class PlayCode : MonoBehaviour {
 		else pos_index = 0;
 		// Each step is 0.1536. For example, a score of 1234.5 gives pos_index 3 and x = -2.2 +
 		// 0.4608 = -1.7392.
-		float posX = -2.2f + 0.1536f * pos_index;
 		Vector3 pos = PlayCode.objectPlayBase.transform.FindChild("anim/base/scoreBase/num").transform.position;
-		pos.x = posX;
+		pos.x = -2.2f + 0.1536f * pos_index;
 		PlayCode.objectPlayBase.transform.FindChild("anim/base/scoreBase/num").transform.position = pos;
 
 		// F2 always gives two decimals. For example, 12.3 becomes "12.30", shown as "12" followed
@@ -327,24 +326,20 @@ public class PlayCode : MonoBehaviour {
 		PlayCode.objectPlayBase.transform.FindChild("popupConfig/anim/base/INPUT_BUTTON_VIB_ON").gameObject.SetActive (false);
 		PlayCode.objectPlayBase.transform.FindChild("popupConfig/anim/base/INPUT_BUTTON_VIB_OFF").gameObject.SetActive (false);
 
-		float posX = 0;
 		Vector3 pos;
 
 		// The intro button sits left of centre and the sound button right of it, so they share the
 		// row.
-		posX = -0.7f;
 		pos = PlayCode.objectPlayBase.transform.FindChild("popupConfig/anim/base/INPUT_BUTTON_INTRO").transform.position;
-		pos.x = posX;
+		pos.x = -0.7f;
 		PlayCode.objectPlayBase.transform.FindChild("popupConfig/anim/base/INPUT_BUTTON_INTRO").transform.position = pos;
 
-		posX = 0.7f;
 		pos = PlayCode.objectPlayBase.transform.FindChild("popupConfig/anim/base/INPUT_BUTTON_SOUND_ON").transform.position;
-		pos.x = posX;
+		pos.x = 0.7f;
 		PlayCode.objectPlayBase.transform.FindChild("popupConfig/anim/base/INPUT_BUTTON_SOUND_ON").transform.position = pos;
 
-		posX = 0.7f;
 		pos = PlayCode.objectPlayBase.transform.FindChild("popupConfig/anim/base/INPUT_BUTTON_SOUND_OFF").transform.position;
-		pos.x = posX;
+		pos.x = 0.7f;
 		PlayCode.objectPlayBase.transform.FindChild("popupConfig/anim/base/INPUT_BUTTON_SOUND_OFF").transform.position = pos;
 	}
 
@@ -485,18 +480,15 @@ public class PlayCode : MonoBehaviour {
 					if (PlayCode.player_attack_time == 0) {
 						// ランダムな場所を呼び出し
 						int pos_no = UnityEngine.Random.Range(0, 3);
-						float posX = PlayCode.position_attack[pos_no].x;
 						Vector3 pos = PlayCode.refarencePlayerAttackBase.transform.position;
-						pos.x = posX;
+						pos.x = PlayCode.position_attack[pos_no].x;
 						PlayCode.refarencePlayerAttackBase.transform.position = pos;
-						float posY = PlayCode.position_attack[pos_no].y;
 						pos = PlayCode.refarencePlayerAttackBase.transform.position;
-						pos.y = posY;
+						pos.y = PlayCode.position_attack[pos_no].y;
 						PlayCode.refarencePlayerAttackBase.transform.position = pos;
 						// The pose is drawn 0.75 above the anchor.
-						float posUpY = PlayCode.refarencePlayerAttackBase.transform.position.y + 0.75f;
 						pos = PlayCode.refarencePlayerAttackBase.transform.position;
-						pos.y = posUpY;
+						pos.y = PlayCode.refarencePlayerAttackBase.transform.position.y + 0.75f;
 						PlayCode.refarencePlayerAttackBase.transform.position = pos;
 
 						// Playing the end clip first resets the attack clip so it restarts from
@@ -615,22 +607,18 @@ public class PlayCode : MonoBehaviour {
 			else if (PlayCode.mode == 1) {
 				// 記号の座標をセットしようとする
 				float chara_posX = PlayCode.objectCharaNowBase.transform.position.x;
-				float posX = 0;
 				Vector3 pos = Vector3.zero;
 
-				posX = PlayCode.refarenceMarkHatenaBase.transform.position.x + chara_posX;
 				pos = PlayCode.refarenceMarkHatenaBase.transform.position;
-				pos.x = posX;
+				pos.x = PlayCode.refarenceMarkHatenaBase.transform.position.x + chara_posX;
 				PlayCode.refarenceMarkHatenaBase.transform.position = pos;
 
-				posX = PlayCode.refarenceMarkBikkuriBase.transform.position.x + chara_posX;
 				pos = PlayCode.refarenceMarkBikkuriBase.transform.position;
-				pos.x = posX;
+				pos.x = PlayCode.refarenceMarkBikkuriBase.transform.position.x + chara_posX;
 				PlayCode.refarenceMarkBikkuriBase.transform.position = pos;
 
-				posX = PlayCode.refarenceMarkNemuriBase.transform.position.x + chara_posX;
 				pos = PlayCode.refarenceMarkNemuriBase.transform.position;
-				pos.x = posX;
+				pos.x = PlayCode.refarenceMarkNemuriBase.transform.position.x + chara_posX;
 				PlayCode.refarenceMarkNemuriBase.transform.position = pos;
 
 				// ババアの動作が終わったら
@@ -743,14 +731,12 @@ public class PlayCode : MonoBehaviour {
 		}
 
 		// 座標セット
-		float posX = playerPos.x;
 		Vector3 pos = PlayCode.refarencePlayerBase.transform.localPosition;
-		pos.x = posX;
+		pos.x = playerPos.x;
 		PlayCode.refarencePlayerBase.transform.localPosition = pos;
 
-		float posY = playerPos.y;
 		pos = PlayCode.refarencePlayerBase.transform.localPosition;
-		pos.y = posY;
+		pos.y = playerPos.y;
 		PlayCode.refarencePlayerBase.transform.localPosition = pos;
 	}
 
@@ -771,10 +757,9 @@ public class PlayCode : MonoBehaviour {
 			PlayCode.chara_wait_time = DataCode.SECOND_CHARA_WAIT_TIME + UnityEngine.Random.Range(0, 1.0f);
 			PlayCode.chara_move_time = DataCode.CHARA_MOVE_TIME;
 			// 逃がした回数で速くしていく
-			float escape_num = PlayCode.escape_count;
 			// Each escape removes 0.01 s from the action time, with a floor of 0.01 s. For
 			// example, 30 escapes remove 0.30 s.
-			PlayCode.chara_move_time -= escape_num * 0.01f;
+			PlayCode.chara_move_time -= PlayCode.escape_count * 0.01f;
 			if (PlayCode.chara_move_time < 0.01f) PlayCode.chara_move_time = 0.01f;
 
 			// 待ち時間が終わったら動作を行う
@@ -874,24 +859,17 @@ public class PlayCode : MonoBehaviour {
 		// and room_out can slide between the two.
 		if (PlayCode.objectCharaNowBase == null) PlayCode.objectCharaNowBase = (GameObject)GameObject.Instantiate(PlayCode.mainProcessCode.prefabCharaBase[now_index]);
 
-		float posX = 0;
-		float posY = 0;
-		float posZ = 0;
-
 		// 座標を再度設定しとくよ
-		posX = 0;
 		Vector3 pos = PlayCode.objectCharaNowBase.transform.position;
-		pos.x = posX;
+		pos.x = 0;
 		PlayCode.objectCharaNowBase.transform.position = pos;
 
-		posY = 0;
 		pos = PlayCode.objectCharaNowBase.transform.position;
-		pos.y = posY;
+		pos.y = 0;
 		PlayCode.objectCharaNowBase.transform.position = pos;
 
-		posZ = 3.0f;
 		pos = PlayCode.objectCharaNowBase.transform.position;
-		pos.z = posZ;
+		pos.z = 3.0f;
 		PlayCode.objectCharaNowBase.transform.position = pos;
 
 		// マテリアル替えるよ
@@ -957,19 +935,16 @@ public class PlayCode : MonoBehaviour {
 		if (PlayCode.objectCharaNextBase == null) PlayCode.objectCharaNextBase = (GameObject)GameObject.Instantiate(PlayCode.mainProcessCode.prefabCharaBase[next_index]);
 
 		// 座標を再度設定しとくよ
-		posX = 5.64f;
 		pos = PlayCode.objectCharaNextBase.transform.position;
-		pos.x = posX;
+		pos.x = 5.64f;
 		PlayCode.objectCharaNextBase.transform.position = pos;
 
-		posY = 0;
 		pos = PlayCode.objectCharaNextBase.transform.position;
-		pos.y = posY;
+		pos.y = 0;
 		PlayCode.objectCharaNextBase.transform.position = pos;
 
-		posZ = 3.0f;
 		pos = PlayCode.objectCharaNextBase.transform.position;
-		pos.z = posZ;
+		pos.z = 3.0f;
 		PlayCode.objectCharaNextBase.transform.position = pos;
 
 		// マテリアル替えるよ
@@ -1124,14 +1099,12 @@ public class PlayCode : MonoBehaviour {
 			PlayCode.heart_pos[i] = Vector2.zero;
 
 			// 座標を再度設定しとくよ
-			int fixPosX = 1000;
 			Vector3 pos = PlayCode.objectHeartBase[i].transform.position;
-			pos.x = fixPosX;
+			pos.x = 1000;
 			PlayCode.objectHeartBase[i].transform.position = pos;
 
-			int fixPosY = 1000;
 			pos = PlayCode.objectHeartBase[i].transform.position;
-			pos.y = fixPosY;
+			pos.y = 1000;
 			PlayCode.objectHeartBase[i].transform.position = pos;
 		}
 	}
@@ -1147,14 +1120,12 @@ public class PlayCode : MonoBehaviour {
 					PlayCode.heart_pos[i] = Vector2.zero;
 
 					// 座標を再度設定しとくよ
-					int fixPosX = 1000;
 					Vector3 pos = PlayCode.objectHeartBase[i].transform.position;
-					pos.x = fixPosX;
+					pos.x = 1000;
 					PlayCode.objectHeartBase[i].transform.position = pos;
 
-					int fixPosY = 1000;
 					pos = PlayCode.objectHeartBase[i].transform.position;
-					pos.y = fixPosY;
+					pos.y = 1000;
 					PlayCode.objectHeartBase[i].transform.position = pos;
 				}
 			}
@@ -1184,14 +1155,12 @@ public class PlayCode : MonoBehaviour {
 				PlayCode.heart_pos[i] = new Vector2(UnityEngine.Random.Range(-2.2f, 2.2f), UnityEngine.Random.Range(-4.4f, 4.4f));
 
 				// 座標を再度設定しとくよ
-				float fixPosX = PlayCode.heart_pos[i].x;
 				Vector3 pos = PlayCode.objectHeartBase[i].transform.position;
-				pos.x = fixPosX;
+				pos.x = PlayCode.heart_pos[i].x;
 				PlayCode.objectHeartBase[i].transform.position = pos;
 
-				float fixPosY = PlayCode.heart_pos[i].y;
 				pos = PlayCode.objectHeartBase[i].transform.position;
-				pos.y = fixPosY;
+				pos.y = PlayCode.heart_pos[i].y;
 				PlayCode.objectHeartBase[i].transform.position = pos;
 
 				PlayCode.objectHeartBase[i].GetComponent<ParticleSystem>().Play();
@@ -1220,14 +1189,12 @@ public class PlayCode : MonoBehaviour {
 			PlayCode.sucks_time[i] = 0;
 
 			// 座標を再度設定しとくよ
-			int fixPosX = 1000;
 			Vector3 pos = PlayCode.objectSucksBase[i].transform.position;
-			pos.x = fixPosX;
+			pos.x = 1000;
 			PlayCode.objectSucksBase[i].transform.position = pos;
 
-			int fixPosY = 1000;
 			pos = PlayCode.objectSucksBase[i].transform.position;
-			pos.y = fixPosY;
+			pos.y = 1000;
 			PlayCode.objectSucksBase[i].transform.position = pos;
 		}
 	}
@@ -1242,14 +1209,12 @@ public class PlayCode : MonoBehaviour {
 					PlayCode.sucks_time[i] = 0;
 
 					// 座標を再度設定しとくよ
-					int fixPosX = 1000;
 					Vector3 pos = PlayCode.objectSucksBase[i].transform.position;
-					pos.x = fixPosX;
+					pos.x = 1000;
 					PlayCode.objectSucksBase[i].transform.position = pos;
 
-					int fixPosY = 1000;
 					pos = PlayCode.objectSucksBase[i].transform.position;
-					pos.y = fixPosY;
+					pos.y = 1000;
 					PlayCode.objectSucksBase[i].transform.position = pos;
 				}
 			}
@@ -1265,14 +1230,12 @@ public class PlayCode : MonoBehaviour {
 				PlayCode.sucks_time[i] = 1.0f;
 
 				// 座標を再度設定しとくよ
-				float fixPosX =vec.x;
 				Vector3 pos = PlayCode.objectSucksBase[i].transform.position;
-				pos.x = fixPosX;
+				pos.x = vec.x;
 				PlayCode.objectSucksBase[i].transform.position = pos;
 
-				float fixPosY = vec.y;
 				pos = PlayCode.objectSucksBase[i].transform.position;
-				pos.y = fixPosY;
+				pos.y = vec.y;
 				PlayCode.objectSucksBase[i].transform.position = pos;
 
 				PlayCode.objectSucksBase[i].transform.FindChild("effectHeart0").GetComponent<ParticleSystem>().Play();
@@ -1292,14 +1255,12 @@ public class PlayCode : MonoBehaviour {
 			PlayCode.sucks_time[i] = 0;
 
 			// 座標を再度設定しとくよ
-			int fixPosX = 1000;
 			Vector3 pos = PlayCode.objectSucksBase[i].transform.position;
-			pos.x = fixPosX;
+			pos.x = 1000;
 			PlayCode.objectSucksBase[i].transform.position = pos;
 
-			int fixPosY = 1000;
 			pos = PlayCode.objectSucksBase[i].transform.position;
-			pos.y = fixPosY;
+			pos.y = 1000;
 			PlayCode.objectSucksBase[i].transform.position = pos;
 
 			PlayCode.objectSucksBase[i].transform.FindChild("effectHeart0").GetComponent<ParticleSystem>().Stop();
