@@ -27,7 +27,7 @@ public class DeadCode : MonoBehaviour {
 		mainProcessCode.destroyAll();
 		
 		//アクション処理ステート初期化
-		MainProcessCode.main_state = 3500;
+		MainProcessCode.main_state = MainProcessCode.STATE_DEAD;
 		MainProcessCode.sub_state  = 0;
 		MainProcessCode.wait_timer = 0;
 		
@@ -108,7 +108,7 @@ public class DeadCode : MonoBehaviour {
 		} else if ( state == 3 ) {//ゲームオーバー画面へ遷移
 			
 			// Called again on every frame while state stays 3.
-			mainProcessCode.setChangeState( 3700, 0 );
+			mainProcessCode.setChangeState( MainProcessCode.STATE_RESULT, 0 );
 		}
 	}
 

@@ -20,7 +20,7 @@ public class GirlCode : MonoBehaviour {
 		mainProcessCode.destroyAll();
 		
 		//アクション処理ステート初期化
-		MainProcessCode.main_state = 5000;
+		MainProcessCode.main_state = MainProcessCode.STATE_GIRL;
 		MainProcessCode.sub_state  = 0;
 		MainProcessCode.wait_timer = 0;
 		
@@ -106,7 +106,7 @@ public class GirlCode : MonoBehaviour {
 			SoundCode.playSE(0, true);
 
 			//ゲーム本体へ遷移
-			mainProcessCode.setChangeState( 4000, 0 );
+			mainProcessCode.setChangeState( MainProcessCode.STATE_LIB, 0 );
 			
 			//わなを非表示にする
 			mainProcessCode.hideTrap ();

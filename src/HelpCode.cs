@@ -22,7 +22,7 @@ public class HelpCode : MonoBehaviour {
 		mainProcessCode.destroyAll();
 		
 		//アクション処理ステート初期化
-		MainProcessCode.main_state = 6000;
+		MainProcessCode.main_state = MainProcessCode.STATE_HELP;
 		MainProcessCode.sub_state  = 0;
 		MainProcessCode.wait_timer = 0;
 		
@@ -99,9 +99,9 @@ public class HelpCode : MonoBehaviour {
 
 			//戻る入力がある場所に
 			if ( MainProcessCode.help_from_intro == true ) {
-				mainProcessCode.setChangeState( 2000, 0 );
+				mainProcessCode.setChangeState( MainProcessCode.STATE_INTRO, 0 );
 			} else {
-				mainProcessCode.setChangeState( 3000, 0 );
+				mainProcessCode.setChangeState( MainProcessCode.STATE_PLAY, 0 );
 			}
 
 			// The intro flag is cleared so the next visit defaults to 3000 unless set again;

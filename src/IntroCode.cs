@@ -32,7 +32,7 @@ public class IntroCode : MonoBehaviour
 		
 		// 2000 is the title-screen state. The library's back button returns here with the same
 		// number.
-		MainProcessCode.main_state = 2000;
+		MainProcessCode.main_state = MainProcessCode.STATE_INTRO;
 		MainProcessCode.sub_state = 0;
 		MainProcessCode.wait_timer = 0;
 		
@@ -257,10 +257,10 @@ public class IntroCode : MonoBehaviour
 				
 				// for from back button
 				if (MainProcessCode.goto_help == true) {
-					mainProcessCode.setChangeState (3000, 0);
+					mainProcessCode.setChangeState (MainProcessCode.STATE_PLAY, 0);
 				} else {
 					MainProcessCode.goto_help = true;
-					mainProcessCode.setChangeState (6000, 0);
+					mainProcessCode.setChangeState (MainProcessCode.STATE_HELP, 0);
 				}
 				
 				mainProcessCode.hideTrap ();
@@ -272,7 +272,7 @@ public class IntroCode : MonoBehaviour
 				
 				// for from back button
 				MainProcessCode.help_from_intro = true;
-				mainProcessCode.setChangeState (6000, 0);
+				mainProcessCode.setChangeState (MainProcessCode.STATE_HELP, 0);
 				
 				mainProcessCode.hideTrap ();
 			}
@@ -280,7 +280,7 @@ public class IntroCode : MonoBehaviour
 			if (true == mainProcessCode.checkInput (10000120)) {
 				SoundCode.playSE (0, true);
 				
-				mainProcessCode.setChangeState (4000, 0);
+				mainProcessCode.setChangeState (MainProcessCode.STATE_LIB, 0);
 				
 				mainProcessCode.hideTrap ();
 			}

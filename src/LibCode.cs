@@ -22,7 +22,7 @@ public class LibCode : MonoBehaviour
 		// for sure
 		mainProcessCode.destroyAll ();
 		
-		MainProcessCode.main_state = 4000;
+		MainProcessCode.main_state = MainProcessCode.STATE_LIB;
 		MainProcessCode.sub_state = 0;
 		MainProcessCode.wait_timer = 0;
 		
@@ -138,7 +138,7 @@ public class LibCode : MonoBehaviour
 			// same page.
 			MainProcessCode.lib_page_transaction = page;
 			
-			mainProcessCode.setChangeState (5000, 0);
+			mainProcessCode.setChangeState (MainProcessCode.STATE_GIRL, 0);
 			
 			mainProcessCode.hideTrap ();
 		}
@@ -175,7 +175,7 @@ public class LibCode : MonoBehaviour
 			// Leaving to the title resets the remembered page, so the next visit starts on page 0.
 			MainProcessCode.lib_page_transaction = 0;
 			
-			mainProcessCode.setChangeState (2000, 0);
+			mainProcessCode.setChangeState (MainProcessCode.STATE_INTRO, 0);
 			
 			mainProcessCode.hideTrap ();
 		}

@@ -126,7 +126,7 @@ public class PlayCode : MonoBehaviour {
 		PlayCode.mainProcessCode.destroyAll();
 
 		// ゲーム開始処理
-		MainProcessCode.main_state = 3000;
+		MainProcessCode.main_state = MainProcessCode.STATE_PLAY;
 		// Entering state 3000 with sub state and timer zeroed marks the play screen as active for
 		// MainProcessCode.
 		MainProcessCode.sub_state = 0;
@@ -385,7 +385,7 @@ public class PlayCode : MonoBehaviour {
 			if (true == PlayCode.mainProcessCode.checkInput(10000130)) {
 				// ロビー画面に戻る
 				SoundCode.playSE(0, true);
-				PlayCode.mainProcessCode.setChangeState(2000, 0);
+				PlayCode.mainProcessCode.setChangeState(MainProcessCode.STATE_INTRO, 0);
 				PlayCode.mainProcessCode.hideTrap();
 			}else if (true == PlayCode.mainProcessCode.checkInput(10000010)) {
 				// 音声OFF
@@ -686,7 +686,7 @@ public class PlayCode : MonoBehaviour {
 					if (PlayCode.now_chara_index == 14) MainProcessCode.babaa_dead = true;
 
 					// シーンを変更
-					PlayCode.mainProcessCode.setChangeState(3500, 1);
+					PlayCode.mainProcessCode.setChangeState(MainProcessCode.STATE_DEAD, 1);
 
 					// トラップを非表示にする
 					PlayCode.mainProcessCode.hideTrap();

@@ -19,7 +19,7 @@ public class ResourceCode : MonoBehaviour
     {
         mainProcessCode.destroyAll();
 
-        MainProcessCode.main_state = 1000;
+        MainProcessCode.main_state = MainProcessCode.STATE_RESOURCE;
         MainProcessCode.sub_state = 0;
         MainProcessCode.wait_timer = 0;
 
@@ -50,12 +50,12 @@ public class ResourceCode : MonoBehaviour
             case 1:
                 switch (ConnectionCode.connection_status)
                 {
-                    case 2000:
+                    case ConnectionCode.CONNECTION_SUCCESS:
                         MainProcessCode.sub_state = 2;
                         MainProcessCode.wait_timer = 0;
                         connectionCode.connectionNull();
                         break;
-                    case 3000:
+                    case ConnectionCode.CONNECTION_ERROR:
                         MainProcessCode.sub_state = 3;
                         connectionCode.connectionNull();
                         mainProcessCode.setAnimation((Animation)objectResourceBase.transform.Find("popupError/anim").GetComponent(typeof(Animation)), "popup_in");
@@ -69,7 +69,7 @@ public class ResourceCode : MonoBehaviour
 
                 mainProcessCode.saveData();
 
-                mainProcessCode.setChangeState(2000, 0);
+                mainProcessCode.setChangeState(MainProcessCode.STATE_INTRO, 0);
                 break;
             case 3:
                 if (true == mainProcessCode.checkInput(10000150))

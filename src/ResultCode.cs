@@ -24,7 +24,7 @@ public class ResultCode : MonoBehaviour
     {
         mainProcessCode.destroyAll();
 
-        MainProcessCode.main_state = 3700;
+        MainProcessCode.main_state = MainProcessCode.STATE_RESULT;
         MainProcessCode.sub_state = 0;
         MainProcessCode.wait_timer = 0;
 
@@ -252,7 +252,7 @@ public class ResultCode : MonoBehaviour
                 {
                     SoundCode.playSE(0, true);
 
-                    mainProcessCode.setChangeState(2000, 0);
+                    mainProcessCode.setChangeState(MainProcessCode.STATE_INTRO, 0);
                     mainProcessCode.hideTrap();
                 }
 
@@ -260,7 +260,7 @@ public class ResultCode : MonoBehaviour
                 {
                     SoundCode.playSE(0, true);
 
-                    mainProcessCode.setChangeState(3000, 0);
+                    mainProcessCode.setChangeState(MainProcessCode.STATE_PLAY, 0);
                     mainProcessCode.hideTrap();
                 }
             }
