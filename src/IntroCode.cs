@@ -121,7 +121,7 @@ public class IntroCode : MonoBehaviour
 		int rand = 0;
 		int image_index = 0;
 	
-		for (i = 0; i < 15; i++) {
+		for (i = 0; i < DataCode.CHARA_MAX; i++) {
 			if (MainProcessCode.data_open [i] == 1) {
 				count++;
 			}
@@ -133,7 +133,7 @@ public class IntroCode : MonoBehaviour
 
 		index_temp = -1;
 		
-		for (i = 0; i < 15; i++) {
+		for (i = 0; i < DataCode.CHARA_MAX; i++) {
 			if (MainProcessCode.data_open [i] == 1) {
 				index_temp++;
 
@@ -386,7 +386,7 @@ public class IntroCode : MonoBehaviour
 					SoundCode.playSE (0, true);
 					
 					// for confirm
-					for (index = 0; index < 15; index++) {
+					for (index = 0; index < DataCode.CHARA_MAX; index++) {
 						MainProcessCode.data_open [index] = 1;
 					}
 				}
@@ -445,7 +445,7 @@ public class IntroCode : MonoBehaviour
 		int i = 0;
 		int count = 0;
 		
-		for (i = 0; i < 15; i++) {
+		for (i = 0; i < DataCode.CHARA_MAX; i++) {
 			if (MainProcessCode.data_open [i] == 1 && MainProcessCode.data_new [i] == 1) {
 				count++;
 			}

@@ -80,7 +80,7 @@ public class LibCode : MonoBehaviour
 		
 		GameObject objectNew = null;
 		
-		for (i = 0; i < 15; i++) {
+		for (i = 0; i < DataCode.CHARA_MAX; i++) {
 			if (i <= 7) {
 				objectTemp = objectLibBase.transform.FindChild ("anim/base/anim/base/set0/INPUT_BUTTON_CELL_" + i + "/face_hide").gameObject;
 				objectTemp2 = objectLibBase.transform.FindChild ("anim/base/anim/base/set0/INPUT_BUTTON_CELL_" + i + "/face_lock").gameObject;

@@ -34,13 +34,13 @@ public class MainProcessCode : MonoBehaviour
 	public GameObject prefabNewCharaBase;
 	
 	// スプライト呼び出し
-	public Sprite[] spriteChara = new Sprite[15];
+	public Sprite[] spriteChara = new Sprite[DataCode.CHARA_MAX];
 	
 	// マテリアル呼び出し
 	public Material[] materialOnChara = new Material[2];
 	
 	// プレファブ呼び出し
-	public GameObject[] prefabCharaBase = new GameObject[15]; // 15人分
+	public GameObject[] prefabCharaBase = new GameObject[DataCode.CHARA_MAX]; // 15人分
 	
 	public GameObject prefabHeartBase;
 	public GameObject prefabSucksBase;
@@ -161,13 +161,13 @@ public class MainProcessCode : MonoBehaviour
 	static public int data_level = 0;
 	
 	// 娘っ子開放場所のデータ
-	static public int[] data_open = new int[15];
+	static public int[] data_open = new int[DataCode.CHARA_MAX];
 	
 	// 娘っ子新規ノットファウンド
-	static public int[] data_new = new int[15];
+	static public int[] data_new = new int[DataCode.CHARA_MAX];
 	
 	// 娘っ子開放待ち時間
-	static public int[] tmp_sec = new int[15];
+	static public int[] tmp_sec = new int[DataCode.CHARA_MAX];
 	
 	// 起動してきたときの処理
 	public void Awake()
@@ -472,7 +472,7 @@ public class MainProcessCode : MonoBehaviour
 		{
 			// Cell codes 30000000 to 30000100 map to index 0 to 100. If both slots hold cell
 			// codes, slot 1 wins. -1 means no cell was tapped.
-			if((InputCode.input_status[i] >= 30000000) && (InputCode.input_status[i] <= (30000000 + 100)))
+			if((InputCode.input_status[i] >= 30000000) && (InputCode.input_status[i] <= (30000000 + DataCode.CELL_MAX)))
 			{
 				index = InputCode.input_status[i] - 30000000;
 			}
@@ -598,7 +598,7 @@ public class MainProcessCode : MonoBehaviour
 				data_stock_score += DataCode.BONUS_SCORE;
 				// Stock points are capped at 999.99. For example, 990 plus a bonus of 20 is stored
 				// as 999.99.
-				if(data_stock_score > 999.99f) data_stock_score = 999.99f;
+				if(data_stock_score > DataCode.STOCK_SCORE_MAX) data_stock_score = DataCode.STOCK_SCORE_MAX;
 				// The bonus is saved before the store page opens, in case the app is left there
 				// and never resumes.
 				saveData();
@@ -774,7 +774,7 @@ public class MainProcessCode : MonoBehaviour
 			data_gauge_score = 0;
 			data_level = 1;
 			
-			for(i=0; i<15; i++)
+			for(i=0; i<DataCode.CHARA_MAX; i++)
 			{
 				data_open[i] = 0;
 				data_new[i] = 0;
@@ -810,7 +810,7 @@ public class MainProcessCode : MonoBehaviour
 			data_gauge_score = PlayerPrefs.GetFloat("data_gauge_score");
 			data_level = PlayerPrefs.GetInt("data_level");
 			
-			for(i=0; i<15; i++)
+			for(i=0; i<DataCode.CHARA_MAX; i++)
 			{
 				data_open[i] = PlayerPrefs.GetInt("data_open[" + i + "]");
 				data_new[i] = PlayerPrefs.GetInt("data_new[" + i + "]");
@@ -841,7 +841,7 @@ public class MainProcessCode : MonoBehaviour
 		PlayerPrefs.SetFloat("data_gauge_score", data_gauge_score);
 		PlayerPrefs.SetInt("data_level", data_level);
 		
-		for(i=0; i<15; i++)
+		for(i=0; i<DataCode.CHARA_MAX; i++)
 		{
 			PlayerPrefs.SetInt(("data_open[" + i + "]"), data_open[i]);
 			PlayerPrefs.SetInt(("data_new[" + i + "]"), data_new[i]);

@@ -677,7 +677,7 @@ public class PlayCode : MonoBehaviour {
 					// ストックスコア更新
 					MainProcessCode.data_stock_score += PlayCode.score;
 					// The stock score is capped at 999.99.
-					if (MainProcessCode.data_stock_score > 999.99f) MainProcessCode.data_stock_score = 999.99f;
+					if (MainProcessCode.data_stock_score > DataCode.STOCK_SCORE_MAX) MainProcessCode.data_stock_score = DataCode.STOCK_SCORE_MAX;
 
 					// セーブ
 					PlayCode.mainProcessCode.saveData();
@@ -1043,7 +1043,7 @@ public class PlayCode : MonoBehaviour {
 		for (int i = 0; i < 10; i ++) {
 			// Only slots 0..6 are filled, so the count tops out at SLEEP_COUNT. Once seven are
 			// held, more escapes add nothing.
-			if (i >= 7) break;
+			if (i >= PlayCode.SLEEP_COUNT) break;
 
 			if (PlayCode.fingers[i] == 0) {
 				PlayCode.fingers[i] = 1;

@@ -167,15 +167,15 @@ public class ResultCode : MonoBehaviour
 
         //レベル関係
         ((TextMesh)objectResultBase.transform.FindChild("popupTyuuNyuu/anim/base/gauge/gauge_side0/num").GetComponent(typeof(TextMesh))).text = string.Empty + MainProcessCode.data_level;
-        if (MainProcessCode.data_level + 1 < 100)
+        if (MainProcessCode.data_level + 1 < DataCode.LEVEL_MAX)
             tmp_i = MainProcessCode.data_level + 1;
         else
-            tmp_i = 100;
+            tmp_i = DataCode.LEVEL_MAX;
         ((TextMesh)objectResultBase.transform.FindChild("popupTyuuNyuu/anim/base/gauge/gauge_side1/num").GetComponent(typeof(TextMesh))).text = string.Empty + tmp_i;
         //減分ゲージ
         tmp_f = checkLevelUpScore();
         tmp_f = MainProcessCode.data_gauge_score / tmp_f;
-        if (MainProcessCode.data_level == 100)
+        if (MainProcessCode.data_level == DataCode.LEVEL_MAX)
             tmp_f = 1;
         Vector3 scale = objectResultBase.transform.FindChild("popupTyuuNyuu/anim/base/gauge/gauge_side_full").transform.localScale;
         scale.x = tmp_f;
