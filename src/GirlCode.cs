@@ -50,8 +50,8 @@ public class GirlCode : MonoBehaviour {
 	public virtual void setStatus() {
 		
 		int i = 0;
-		int ii = 0;
-		int iii = 0;
+		int open_type = 0;
+		int index = 0;
 		
 		//いったん消去する
 		for ( i = 0; i < DataCode.CHARA_MAX; i++ ) {
@@ -61,14 +61,14 @@ public class GirlCode : MonoBehaviour {
 		}
 		
 		//選択している場所
-		iii = MainProcessCode.lib_selected_index;
-		Debug.Log("index:" + iii);
+		index = MainProcessCode.lib_selected_index;
+		Debug.Log("index:" + index);
 		
 		//表示する
-		objectGirlBase.transform.FindChild("anim/base/charas/chara" + iii).gameObject.SetActive ( true );
+		objectGirlBase.transform.FindChild("anim/base/charas/chara" + index).gameObject.SetActive ( true );
 		
 		// A value of 0 means locked: the dark overlay and question mark are shown.
-		if ( MainProcessCode.data_open[iii] == 0 ) {//クローズ時
+		if ( MainProcessCode.data_open[index] == 0 ) {//クローズ時
 			
 			objectGirlBase.transform.FindChild("anim/base/girl_dark").gameObject.SetActive ( true );
 			objectGirlBase.transform.FindChild("anim/base/girl_question").gameObject.SetActive ( true );
@@ -81,18 +81,18 @@ public class GirlCode : MonoBehaviour {
 
 
 		// Only exactly 1 shows the line; any other value falls to the unlock hint.
-		if ( MainProcessCode.data_open[iii] == 1 ) {//オープン時
+		if ( MainProcessCode.data_open[index] == 1 ) {//オープン時
 
-			((TextMesh)objectGirlBase.transform.FindChild("anim/base/text").GetComponent( typeof(TextMesh) )).text = DataCode.CHARA_DATA[ iii * 4 + 3 ];
+			((TextMesh)objectGirlBase.transform.FindChild("anim/base/text").GetComponent( typeof(TextMesh) )).text = DataCode.CHARA_DATA[ index * 4 + 3 ];
 			
 		} else {
 			// Type 0 shows the remaining time from tmp_sec, type 1 the level in field 2; other
 			// types leave the text as the prefab set it.
-			ii = UnityScript.Lang.UnityBuiltins.parseInt( DataCode.CHARA_DATA[ iii * 4 + 0 ] );
-			if ( ii == 0 ) {
-				((TextMesh)objectGirlBase.transform.FindChild("anim/base/text").GetComponent( typeof(TextMesh) )).text = "あと、" +  mainProcessCode.getSec2Time ( MainProcessCode.tmp_sec[iii] ) + "で解放！";
-			} else if ( ii == 1 ) {
-				((TextMesh)objectGirlBase.transform.FindChild("anim/base/text").GetComponent( typeof(TextMesh) )).text = "レベル" +  DataCode.CHARA_DATA[ iii * 4 + 2 ] + "達成で解放！";
+			open_type = UnityScript.Lang.UnityBuiltins.parseInt( DataCode.CHARA_DATA[ index * 4 + 0 ] );
+			if ( open_type == 0 ) {
+				((TextMesh)objectGirlBase.transform.FindChild("anim/base/text").GetComponent( typeof(TextMesh) )).text = "あと、" +  mainProcessCode.getSec2Time ( MainProcessCode.tmp_sec[index] ) + "で解放！";
+			} else if ( open_type == 1 ) {
+				((TextMesh)objectGirlBase.transform.FindChild("anim/base/text").GetComponent( typeof(TextMesh) )).text = "レベル" +  DataCode.CHARA_DATA[ index * 4 + 2 ] + "達成で解放！";
 			}
 		}
 	}

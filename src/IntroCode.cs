@@ -400,13 +400,13 @@ public class IntroCode : MonoBehaviour
 	/// </summary>
 	public virtual void runPlayer ()
 	{
-		float range = 2.0f;
-		Vector2 min_target = new Vector2 (0, 3.5f);
+		float speed = 2.0f;
+		Vector2 target = new Vector2 (0, 3.5f);
 		float pos_temp = 0;
 		int pre = 0;
 		
-		min_target.x += Mathf.Sin (Time.time * range) * 2.0f;
-		min_target.y += Mathf.Cos (Time.time * range) * 0.8f;
+		target.x += Mathf.Sin (Time.time * speed) * 2.0f;
+		target.y += Mathf.Cos (Time.time * speed) * 0.8f;
 	
 		pos_temp = refarencePlayerBase.transform.localPosition.x;
 		pre = player_side;
@@ -414,7 +414,7 @@ public class IntroCode : MonoBehaviour
 		// The target is compared with last frame's x, so side 1 means the figure is moving left.
 		// The scale is rewritten only when the side changes, giving -0.6 when facing right and 0.6
 		// when facing left.
-		if (min_target.x < pos_temp) {
+		if (target.x < pos_temp) {
 			player_side = 1;
 		} else {
 			player_side = 0;
@@ -431,8 +431,8 @@ public class IntroCode : MonoBehaviour
 		}
 
 		Vector3 position = refarencePlayerBase.transform.localPosition;
-		position.x = min_target.x;
-		position.y = min_target.y;
+		position.x = target.x;
+		position.y = target.y;
 		refarencePlayerBase.transform.localPosition = position;
 	}
 	

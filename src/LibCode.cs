@@ -74,21 +74,21 @@ public class LibCode : MonoBehaviour
 	{
 		int i = 0;
 		
-		GameObject objectTemp = null;
+		GameObject objectFaceHide = null;
 		
-		GameObject objectTemp2 = null;
+		GameObject objectFaceLock = null;
 		
 		GameObject objectNew = null;
 		
 		for (i = 0; i < DataCode.CHARA_MAX; i++) {
 			if (i <= 7) {
-				objectTemp = objectLibBase.transform.FindChild ("anim/base/anim/base/set0/INPUT_BUTTON_CELL_" + i + "/face_hide").gameObject;
-				objectTemp2 = objectLibBase.transform.FindChild ("anim/base/anim/base/set0/INPUT_BUTTON_CELL_" + i + "/face_lock").gameObject;
+				objectFaceHide = objectLibBase.transform.FindChild ("anim/base/anim/base/set0/INPUT_BUTTON_CELL_" + i + "/face_hide").gameObject;
+				objectFaceLock = objectLibBase.transform.FindChild ("anim/base/anim/base/set0/INPUT_BUTTON_CELL_" + i + "/face_lock").gameObject;
 			
 				objectNew = objectLibBase.transform.FindChild ("anim/base/anim/base/set0/INPUT_BUTTON_CELL_" + i + "/new").gameObject;
 			} else {
-				objectTemp = objectLibBase.transform.FindChild ("anim/base/anim/base/set1/INPUT_BUTTON_CELL_" + i + "/face_hide").gameObject;
-				objectTemp2 = objectLibBase.transform.FindChild ("anim/base/anim/base/set1/INPUT_BUTTON_CELL_" + i + "/face_lock").gameObject;
+				objectFaceHide = objectLibBase.transform.FindChild ("anim/base/anim/base/set1/INPUT_BUTTON_CELL_" + i + "/face_hide").gameObject;
+				objectFaceLock = objectLibBase.transform.FindChild ("anim/base/anim/base/set1/INPUT_BUTTON_CELL_" + i + "/face_lock").gameObject;
 			
 				objectNew = objectLibBase.transform.FindChild ("anim/base/anim/base/set1/INPUT_BUTTON_CELL_" + i + "/new").gameObject;
 			}
@@ -96,15 +96,15 @@ public class LibCode : MonoBehaviour
 			// Locked cells show the hide and lock covers and never the new badge. Unlocked cells
 			// show the badge only while data_new is 1.
 			if (MainProcessCode.data_open [i] == 0) {
-				objectTemp.SetActive (true);
+				objectFaceHide.SetActive (true);
 				
-				objectTemp2.SetActive (true);
+				objectFaceLock.SetActive (true);
 				
 				objectNew.SetActive (false);
 			} else {
-				objectTemp.SetActive (false);
+				objectFaceHide.SetActive (false);
 				
-				objectTemp2.SetActive (false);
+				objectFaceLock.SetActive (false);
 				
 				objectNew.SetActive (false);
 				

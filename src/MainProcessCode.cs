@@ -943,17 +943,17 @@ public class MainProcessCode : MonoBehaviour
 	public void showReview()
 	{
 		// レビュー文字変換用
-		string burun = string.Empty;
+		string review_text = string.Empty;
 		
 		// フラグを真にする
 		review_flag = true;
 		
 		// <num>という置換文字を正式な数値に変更する
-		burun = (objectReviewStarBase.transform.FindChild("anim/base/text").GetComponent(typeof(TextMesh)) as TextMesh).text;
+		review_text = (objectReviewStarBase.transform.FindChild("anim/base/text").GetComponent(typeof(TextMesh)) as TextMesh).text;
 		// The placeholder is replaced in the text itself, so later calls find no "<num>" and keep
 		// the first bonus value.
-		burun = burun.Replace("<num>", "" + DataCode.BONUS_SCORE);
-		(objectReviewStarBase.transform.FindChild("anim/base/text").GetComponent(typeof(TextMesh)) as TextMesh).text = burun;
+		review_text = review_text.Replace("<num>", "" + DataCode.BONUS_SCORE);
+		(objectReviewStarBase.transform.FindChild("anim/base/text").GetComponent(typeof(TextMesh)) as TextMesh).text = review_text;
 		
 		// インスタンスを表示する
 		objectReviewStarBase.SetActive(true);
@@ -1109,14 +1109,14 @@ public class MainProcessCode : MonoBehaviour
 	{
 		// 保存する値
 		int sec = 0;
-		int starte_time = 0;
+		int elapsed_time = 0;
 		int num = 0;
 		int tmp = 0;
 		
 		// 時間管理も開放できるかどうか
 		sec = getUnixTime();
 		// Seconds since the first launch, taken from the saved start time.
-		starte_time = sec - data_start_unixtime;
+		elapsed_time = sec - data_start_unixtime;
 		
 
 		// check_type 1 runs the level unlocks and check_type 0 runs the day unlocks. Thresholds
@@ -1147,7 +1147,7 @@ public class MainProcessCode : MonoBehaviour
 		{
 			tmp = int.Parse(DataCode.CHARA_DATA[25]);
 			// The threshold is in days. For example, 3 days is getHour2Sec(72) = 259200 seconds.
-			if(starte_time >= getHour2Sec(24 * tmp))
+			if(elapsed_time >= getHour2Sec(24 * tmp))
 			{
 				if(data_open[6] == 0)
 				{
@@ -1160,7 +1160,7 @@ public class MainProcessCode : MonoBehaviour
 			{
 				// Remaining wait time is stored for display. It is not updated once the character
 				// is open.
-				tmp_sec[6] = getHour2Sec(24 * tmp) - starte_time;
+				tmp_sec[6] = getHour2Sec(24 * tmp) - elapsed_time;
 			}
 		}
 		
@@ -1181,7 +1181,7 @@ public class MainProcessCode : MonoBehaviour
 		if(check_type == 0)
 		{
 			tmp = int.Parse(DataCode.CHARA_DATA[37]);
-			if(starte_time >= getHour2Sec(24 * tmp))
+			if(elapsed_time >= getHour2Sec(24 * tmp))
 			{
 				if(data_open[9] == 0)
 				{
@@ -1192,7 +1192,7 @@ public class MainProcessCode : MonoBehaviour
 			}
 			else
 			{
-				tmp_sec[9] = getHour2Sec(24 * tmp) - starte_time;
+				tmp_sec[9] = getHour2Sec(24 * tmp) - elapsed_time;
 			}
 		}
 		
@@ -1213,7 +1213,7 @@ public class MainProcessCode : MonoBehaviour
 		if(check_type == 0)
 		{
 			tmp = int.Parse(DataCode.CHARA_DATA[49]);
-			if(starte_time >= getHour2Sec(24 * tmp))
+			if(elapsed_time >= getHour2Sec(24 * tmp))
 			{
 				if(data_open[12] == 0)
 				{
@@ -1224,7 +1224,7 @@ public class MainProcessCode : MonoBehaviour
 			}
 			else
 			{
-				tmp_sec[12] = getHour2Sec(24 * tmp) - starte_time;
+				tmp_sec[12] = getHour2Sec(24 * tmp) - elapsed_time;
 			}
 		}
 		

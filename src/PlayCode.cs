@@ -707,12 +707,12 @@ public class PlayCode : MonoBehaviour {
 	// プレイヤー動作
 	public virtual void runPlayer () {
 		// プレイヤー動作
-		float bug = 2.0f;
+		float speed = 2.0f;
 		Vector2 playerPos = new Vector2(0, 3.5f);
 		// The player moves on an ellipse around (0, 3.5): ±2 in x and ±0.8 in y, one lap about
 		// every 3.14 s (2 rad/s).
-		playerPos.x += Mathf.Sin(Time.time * bug) * 2.0f;
-		playerPos.y += Mathf.Cos(Time.time * bug) * 0.8f;
+		playerPos.x += Mathf.Sin(Time.time * speed) * 2.0f;
+		playerPos.y += Mathf.Cos(Time.time * speed) * 0.8f;
 
 		float fixPlayerPosX = PlayCode.refarencePlayerBase.transform.localPosition.x;
 
@@ -817,7 +817,7 @@ public class PlayCode : MonoBehaviour {
 		}
 
 		int select_index = 0;
-		int select_count = 0;
+		int chara_index = 0;
 		int select_num = 0;
 		// 重複しないようにババア決めるよ
 		while (true) {
@@ -830,21 +830,21 @@ public class PlayCode : MonoBehaviour {
 				if (MainProcessCode.data_open[i] == 1) {
 					select_index += 1;
 					if (select_index == select_num) {
-						select_count = i;
+						chara_index = i;
 						break;
 					}
 				}
 			}
 
 			// ババアを振り分ける
-			if (index == select_count) {
+			if (index == chara_index) {
 				// 既に一致しているぅぅ、もう一回やり直しだみゃー
 			}else {
 				break;
 			}
 		}
 
-		return select_count;
+		return chara_index;
 	}
 
 	// ババアセット処理
