@@ -172,14 +172,11 @@ public class MainProcessCode : MonoBehaviour
 	// 起動してきたときの処理
 	public void Awake()
 	{
-		// 描画フレーム数
-		float frame = 60;
-		
 		// そもそもの処理なのでゲームスピードは通常で
 		Time.timeScale = 1;
 		
 		// ＡＰＫファイルを出力するときはVSync下げちゃ駄目ですよ
-		Application.targetFrameRate = (int)frame;
+		Application.targetFrameRate = 60;
 		// vSyncCount must be 0, or Unity ignores targetFrameRate.
 		QualitySettings.vSyncCount = 0;
 		

@@ -125,7 +125,7 @@ public class ResultCode : MonoBehaviour
         i = 0;
         while (i < 4)
         {
-            ((TextMesh)objectResultBase.transform.FindChild("popupResult/anim/base/scoreBase/num1/" + i).GetComponent(typeof(TextMesh))).text = string.Empty + buffer;
+            ((TextMesh)objectResultBase.transform.FindChild("popupResult/anim/base/scoreBase/num1/" + i).GetComponent(typeof(TextMesh))).text = buffer;
             i++;
         }
 
@@ -137,7 +137,7 @@ public class ResultCode : MonoBehaviour
         i = 0;
         while (i < 4)
         {
-            ((TextMesh)objectResultBase.transform.FindChild("popupResult/anim/base/scoreBase/num2/" + i).GetComponent(typeof(TextMesh))).text = string.Empty + buffer;
+            ((TextMesh)objectResultBase.transform.FindChild("popupResult/anim/base/scoreBase/num2/" + i).GetComponent(typeof(TextMesh))).text = buffer;
             i++;
         }
     }
@@ -161,7 +161,7 @@ public class ResultCode : MonoBehaviour
         i = 0;
         while (i < 4)
         {
-            ((TextMesh)objectResultBase.transform.FindChild("popupTyuuNyuu/anim/base/scoreBase/num2/" + i).GetComponent(typeof(TextMesh))).text = string.Empty + buffer;
+            ((TextMesh)objectResultBase.transform.FindChild("popupTyuuNyuu/anim/base/scoreBase/num2/" + i).GetComponent(typeof(TextMesh))).text = buffer;
             i++;
         }
 
